@@ -1,0 +1,28 @@
+using System.IO;
+using Xunit;
+
+public class LanguageTests
+{
+	[Fact]
+	public void learnsFromAWordListMakesUpWordsAndSavesTheModel()
+	{
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		string raw = Path.Combine(dir, "words.txt");
+		File.WriteAllLines(raw, new[] { "bonjour", "Été", "chat", "chien", "ax2", "porte-clé", "" });
+
+		Language language = Language.fromRaw(raw);
+		for (int n = 0; n < 200; n++)
+		{
+			string word = language.genWord();
+			Assert.InRange(word.Length, 2, 9);
+			Assert.Matches("^[bonjurtechai]+$", word);
+		}
+
+		string saved = Path.Combine(dir, "saved.csv");
+		string again = Path.Combine(dir, "again.csv");
+		language.saveData(saved);
+		Language.fromData(saved).saveData(again);
+		Assert.Equal(File.ReadAllText(saved), File.ReadAllText(again));
+		Directory.Delete(dir, true);
+	}
+}

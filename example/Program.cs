@@ -71,6 +71,11 @@ public class Program
 
 	static string hex(Color c)
 	{
-		return ((int)Math.Round(Mathf.Clamp01(c.r) * 255)).ToString("x2") + ((int)Math.Round(Mathf.Clamp01(c.g) * 255)).ToString("x2") + ((int)Math.Round(Mathf.Clamp01(c.b) * 255)).ToString("x2");
+		return hexByte(c.r) + hexByte(c.g) + hexByte(c.b);
+	}
+
+	static string hexByte(float channel)
+	{
+		return ((int)Math.Round(Mathf.Clamp01(channel) * 255)).ToString("x2");
 	}
 }

@@ -12,7 +12,7 @@ namespace UnityEngine
 
 	public class Texture2D : Object
 	{
-		Color[] pixels;
+		internal Color[] pixels;
 		public int width;
 		public int height;
 		public TextureFormat format = TextureFormat.RGBA32;
@@ -73,7 +73,7 @@ namespace UnityEngine
 	{
 		public static void CopyTexture(Texture2D src, Texture2D dst)
 		{
-			dst.SetPixels(src.GetPixels());
+			dst.SetPixels(src.pixels);
 		}
 	}
 

@@ -100,8 +100,8 @@ public class Helper
 
 	public static float getNormalRandom()
 	{
-		// Box-Muller transform; 1 minus the draw keeps u1 above 0 so Log stays finite.
-		float u1 = 1.0f - (float)rand.NextDouble();
+		// Box-Muller transform; 1 minus the draw, taken in double, keeps u1 above 0 so Log stays finite.
+		float u1 = (float)(1.0 - rand.NextDouble());
 		float u2 = 1.0f - (float)rand.NextDouble();
 		return Mathf.Sqrt(-2.0f * Mathf.Log(u1)) * Mathf.Sin(2.0f * Mathf.PI * u2);
 	}

@@ -114,7 +114,7 @@ public class Language
 		string key = values[0];
 		for (int i = 1; i < 28; i++)
 		{
-			set[i - 1] = float.Parse(values[i]);
+			set[i - 1] = float.Parse(values[i], CultureInfo.InvariantCulture);
 		}
 		data.Add(key, set);
 	}
@@ -185,7 +185,7 @@ public class Language
 			for (var i = 0; i < 27; i++)
 			{
 				sb.Append(',');
-				sb.Append(entry.Value[i]);
+				sb.Append(entry.Value[i].ToString(CultureInfo.InvariantCulture));
 			}
 			sb.Append('\n');
 		}

@@ -16,10 +16,11 @@ public class ModifHashSet<T>
 	}
 
 	/// <summary>
-	/// Remove also records into newHashSet, the same as Add.
+	/// Remove takes the element out of both hashSet and newHashSet.
 	/// </summary>
 	public void Remove(T elem)
 	{
-		newHashSet.Add(elem);
+		hashSet.Remove(elem);
+		newHashSet.Remove(elem);
 	}
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -18,11 +19,15 @@ public class LanguageTests
 			Assert.Matches("^[bonjurtechai]+$", word);
 		}
 
+		// A comma decimal separator must not reach the comma-separated file.
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		string saved = Path.Combine(dir, "saved.csv");
 		string again = Path.Combine(dir, "again.csv");
 		language.saveData(saved);
 		Language.fromData(saved).saveData(again);
 		Assert.Equal(File.ReadAllText(saved), File.ReadAllText(again));
+		Assert.All(File.ReadAllLines(saved), line => Assert.Equal(28, line.Split(',').Length));
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Directory.Delete(dir, true);
 	}
 }

@@ -110,4 +110,16 @@ public class SocietyTests
 		Assert.Equal("N(1, 0.25)", Gaussian.derive(sources).ToString());
 		Assert.Equal("N(-1, 0)", new Gaussian(1, 0).derive(-3, 2).ToString());
 	}
+
+	[Fact]
+	public void modifHashSetRemoveTakesTheElementOut()
+	{
+		ModifHashSet<int> set = new ModifHashSet<int>();
+		set.hashSet.Add(1);
+		set.Add(2);
+		set.Remove(1);
+		set.Remove(2);
+		Assert.Empty(set.hashSet);
+		Assert.Empty(set.newHashSet);
+	}
 }

@@ -20,6 +20,7 @@ public class LanguageTests
 		}
 
 		// A comma decimal separator must not reach the comma-separated file.
+		CultureInfo before = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
 		string saved = Path.Combine(dir, "saved.csv");
 		string again = Path.Combine(dir, "again.csv");
@@ -27,7 +28,7 @@ public class LanguageTests
 		Language.fromData(saved).saveData(again);
 		Assert.Equal(File.ReadAllText(saved), File.ReadAllText(again));
 		Assert.All(File.ReadAllLines(saved), line => Assert.Equal(28, line.Split(',').Length));
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = before;
 		Directory.Delete(dir, true);
 	}
 }

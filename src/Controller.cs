@@ -362,20 +362,20 @@ public class Country : SocialGroup
 	/// </summary>
 	public void separatism(Region separatistRegion)
 	{
-		Country tmp = new Country(separatistRegion.culture);
+		Country newCountry = new Country(separatistRegion.culture);
 
-		HashSet<Region> rco = new HashSet<Region>(regions);
+		HashSet<Region> regionsCopy = new HashSet<Region>(regions);
 
-		foreach (Region x in rco)
+		foreach (Region x in regionsCopy)
 		{
 			if (x.culture.distance(separatistRegion.culture) < .5f * x.culture.distance(mainCulture))
-				x.setCountry(tmp);
+				x.setCountry(newCountry);
 		}
-		if (tmp.regions.Count == 0)
+		if (newCountry.regions.Count == 0)
 		{
-			separatistRegion.setCountry(tmp);
+			separatistRegion.setCountry(newCountry);
 		}
-		Debug.Assert(tmp.regions.Count >= 1);
+		Debug.Assert(newCountry.regions.Count >= 1);
 	}
 
 	/// <summary>

@@ -383,7 +383,6 @@ public class Country : SocialGroup
 	/// </summary>
 	public static void recolorAllCountries()
 	{
-		List<Country> l = new List<Country>();
 		int i = 0;
 		foreach (Country c in Controller.countries)
 		{

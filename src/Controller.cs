@@ -98,18 +98,18 @@ public class Opinions
 		// Each later entry is drawn from an earlier one, so the fill order below must stay as it
 		// is.
 		values = new Gaussian[System.Enum.GetNames(typeof(OpinionType)).Length];
-		values[0] = Controller.animalStatus;
-		values[1] = Controller.animalStatus.derive(1, 2, 0);
-		values[2] = Controller.animalStatus.derive(-0.5f, 2, 0.5f);
-		values[3] = Controller.animalStatus.derive(0.8f, 2, 0.2f);
-		values[4] = values[1].derive(0.8f, 2, 0.2f);
-		values[5] = values[3].derive(-0.3f, 2, 0.8f);
+		values[(int)OpinionType.Animal_Status] = Controller.animalStatus;
+		values[(int)OpinionType.Violence] = Controller.animalStatus.derive(1, 2, 0);
+		values[(int)OpinionType.Personal_Freedom] = Controller.animalStatus.derive(-0.5f, 2, 0.5f);
+		values[(int)OpinionType.Political_Engagement] = Controller.animalStatus.derive(0.8f, 2, 0.2f);
+		values[(int)OpinionType.Toleration] = values[(int)OpinionType.Violence].derive(0.8f, 2, 0.2f);
+		values[(int)OpinionType.Spirituality] = values[(int)OpinionType.Political_Engagement].derive(-0.3f, 2, 0.8f);
 		List<Triple<Gaussian, float, float>> list = new List<Triple<Gaussian, float, float>>();
-		list.Add(new Triple<Gaussian, float, float>(values[3], 0.5f, 0.5f));
-		list.Add(new Triple<Gaussian, float, float>(values[5], -0.5f, 0.5f));
+		list.Add(new Triple<Gaussian, float, float>(values[(int)OpinionType.Political_Engagement], 0.5f, 0.5f));
+		list.Add(new Triple<Gaussian, float, float>(values[(int)OpinionType.Spirituality], -0.5f, 0.5f));
 		// Religious_Authority rises with Political_Engagement and falls with Spirituality; the std
 		// is 0.5 times each source std, summed.
-		values[6] = Gaussian.derive(list, 0);
+		values[(int)OpinionType.Religious_Authority] = Gaussian.derive(list, 0);
 	}
 
 	Opinions(Gaussian[] values)

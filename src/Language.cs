@@ -60,12 +60,12 @@ public class Language
 
 	private static void processLineRaw(string word, Dictionary<string, float[]> data)
 	{
-		string word2 = normalize(word);
+		string normalizedWord = normalize(word);
 
 		// Regex="^[a-z']*$"
 		Regex re = new Regex("^[a-z']*$");
 
-		if (!re.IsMatch(word2))
+		if (!re.IsMatch(normalizedWord))
 			return;
 
 		if (word.Length == 0)
@@ -73,15 +73,15 @@ public class Language
 
 		// The first letters use the whole shorter prefix as key (an empty key for the first);
 		// later ones use the last depth letters.
-		for (int i = 0; i < word2.Length; i++)
+		for (int i = 0; i < normalizedWord.Length; i++)
 		{
 			if (i + 1 <= depth)
 			{
-				increaseCount(word2.Substring(0, i), word2[i], data);
+				increaseCount(normalizedWord.Substring(0, i), normalizedWord[i], data);
 			}
 			else
 			{
-				increaseCount(word2.Substring(i - depth, depth), word2[i], data);
+				increaseCount(normalizedWord.Substring(i - depth, depth), normalizedWord[i], data);
 			}
 		}
 	}
